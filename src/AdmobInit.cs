@@ -1,0 +1,15 @@
+using GoogleMobileAds.Api;
+using UnityEngine;
+
+public class AdmobInit : MonoBehaviour {
+
+	// Set in the main menu; the levels reach the interstitial through it.
+	public static AdmobInit Instance;
+	public InterstitialAd interstitial;
+
+	void Start () {
+		Instance = this;
+		interstitial = new InterstitialAd ("YOUR_ADMOB_INTERSTITIAL_ID");
+		interstitial.LoadAd (new AdRequest.Builder ().Build ());
+	}
+}
