@@ -1,4 +1,3 @@
-// The Unity host's part: builds the game's scenes and plays typed lines.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;

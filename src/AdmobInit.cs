@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class AdmobInit : MonoBehaviour {
 
-	// Set in the main menu; the levels reach the interstitial through it.
+	// Set in the main menu; the levels use it too.
 	public static AdmobInit Instance;
 	public InterstitialAd interstitial;
 

@@ -69,8 +69,14 @@ public class GamePlayButtonHandler : MonoBehaviour
 
     public void NextButtonClicked()
     {
-        // Build index follows the saved level, so PlayingLevel 3 loads scene 4.
-        Application.LoadLevel(PlayerPrefs.GetInt("PlayingLevel") + 1);
+        // Saved for Restart. After the last level, or before a locked one, Next goes to the main menu.
+        int next = PlayerPrefs.GetInt("PlayingLevel") + 1;
+        if (next > 3 || PlayerPrefs.GetInt(next == 2 ? "DesertStatus" : "JungleStatus") != 1)
+        {
+            next = 0;
+        }
+        PlayerPrefs.SetInt("PlayingLevel", next);
+        Application.LoadLevel(next);
     }
     public void RestartButtonClicked()
     {

@@ -11,7 +11,6 @@ namespace UnityEngine.Advertisements {
 
 	public static class Advertisement {
 		public static bool isInitialized;
-		// A test may set Skipped or Failed.
 		public static ShowResult viewerResult = ShowResult.Finished;
 
 		public static void Initialize (string gameId, bool testMode) {

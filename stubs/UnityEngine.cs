@@ -71,7 +71,7 @@ namespace UnityEngine {
 			else
 				routines.Remove (routine);
 		}
-		// Start before the first frame, Update, then the coroutines that ran before this frame.
+		// Start once, Update, then the coroutines started before this frame.
 		internal void Frame (float scaledTime) {
 			IEnumerator[] running = routines.Keys.ToArray ();
 			if (!started) {
@@ -159,10 +159,10 @@ namespace UnityEngine.UI {
 
 namespace UnityEngine.SceneManagement {
 	public static class SceneManager {
-		// The scenes in build order, each with the code that builds its objects.
+		// The scenes in build order, each with its builder.
 		public static readonly List<(string name, Action build)> BuildSettings = new List<(string, Action)> ();
 		public static List<GameObject> Objects = new List<GameObject> ();
-		// A binary-exact frame, so that waits end on whole frames.
+		// Binary-exact, so that waits end on whole frames.
 		const float FrameTime = 0.125f;
 
 		public static AsyncOperation LoadSceneAsync (string name) {

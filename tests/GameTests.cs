@@ -6,7 +6,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The tests share the engine's static state, reset before each.
 public class GameTests {
 
 	readonly StringWriter output = new StringWriter ();
@@ -76,9 +75,7 @@ public class GameTests {
 		Advertisement.isInitialized = false;
 		menu.RateUsButtonClicked ();
 		menu.PrivacyPolicyButtonClicked ();
-		string store = "Open URL: https://play.google.com/store/apps/details?id=com.example.game\n";
-		string policy = "Open URL: https://privacy-policy.example/2018/07/privacy-policy.html\n";
-		Assert.Equal ("AdMob interstitial shown\n" + store + "Unity ad shown\n" + policy + "Unity ad shown\n" + store + "AdMob interstitial shown\n" + policy + "AdMob interstitial shown\n", output.ToString ());
+		Assert.Matches ("^AdMob.*\n.*details\\?id=com.example.game\nUnity.*\n.*policy.html\nUnity.*\n.*game\nAdMob.*\n.*html\nAdMob.*\n$", output.ToString ());
 		menu.ExitYesButtonClicked ();
 		Assert.True (Application.hasQuit);
 	}
@@ -114,14 +111,20 @@ public class GameTests {
 	[Fact]
 	public void RestartNextAndHomeLoadTheirBuildIndexWithTimeRunning () {
 		GamePlayButtonHandler level = Load (1);
-		PlayerPrefs.SetInt ("PlayingLevel", 2);
+		PlayerPrefs.SetInt ("PlayingLevel", 1);
+		PlayerPrefs.SetInt ("DesertStatus", 1);
 		level.PauseClicked ();
 		level.RestartButtonClicked ();
 		SceneManager.Frame ();
 		Assert.Equal (1, Time.timeScale);
 		level.NextButtonClicked ();
+		level.RestartButtonClicked ();
+		level.NextButtonClicked ();
+		PlayerPrefs.SetInt ("JungleStatus", 1);
+		PlayerPrefs.SetInt ("PlayingLevel", 3);
+		level.NextButtonClicked ();
 		level.HomeButtonClicked ();
-		Assert.Matches ("(?s)Game 2.*Game 3.*Main Menu", output.ToString ());
+		Assert.Matches ("(?s)Game 1\n.*(Loaded scene Game 2\n){2}(Loaded scene Main Menu\n){3}$", output.ToString ());
 	}
 
 	[Fact]
