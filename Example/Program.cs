@@ -60,8 +60,8 @@ public static class Program {
 			} else if (line.StartsWith ("pass ")) {
 				SceneManager.Objects.FirstOrDefault (o => o.name == line.Substring (5))?.GetComponent<LevelStateInfo> ()?.OnTriggerEnter (Object.FindObjectOfType<Collider> ());
 			} else if (line != "") {
-				MonoBehaviour script = SceneManager.Objects.Select (o => o.GetComponent<MonoBehaviour> ()).FirstOrDefault (s => s?.GetType ().GetMethod (line) != null);
-				script?.GetType ().GetMethod (line).Invoke (script, null);
+				var click = SceneManager.Objects.Select (o => o.GetComponent<MonoBehaviour> ()).Select (s => (script: s, handler: s?.GetType ().GetMethod (line))).FirstOrDefault (c => c.handler != null);
+				click.handler?.Invoke (click.script, null);
 			}
 			SceneManager.Frame ();
 			System.Console.WriteLine (string.Join (" | ", SceneManager.Objects.Where (o => o.activeSelf).Select (Describe)));
